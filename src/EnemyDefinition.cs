@@ -1,0 +1,23 @@
+/// <summary>
+/// Describes one enemy wave: count spawns with a delay between each, then a wait.
+/// </summary>
+public class EnemyDefinition
+{
+    public EnemyDefinition()
+    {
+    }
+
+    public int PrefabId { get; set; }
+    public Constant.EnemyType type { get; set; }
+    public Constant.EnemyMovePattern moveType { get; set; }
+    public Constant.Bullet_Pattern bulletPattern { get; set; }
+    public Constant.EnemyLocation location { get; set; }
+
+    public int health { get; set; }
+    public int attack { get; set; }
+    public string defaultBullet { get; set; }
+    public int count { get; set; }
+    public float delayBetweenEachSpawn { get; set; }
+    public float waitAfterSpawn { get; set; }
+    public float positionOffset { get; set; }
+}
