@@ -76,7 +76,14 @@ public static class Constant {
 										+ "{4:{id:0,name:\"apache\",theater:0,Speed:10,health:100,dafaultBullet:1}}"; //BOSS
 
 	public static Dictionary<int, DTO.BulletMetaInfo> parseJsonToBulletsData(string json) {
-		return null;
+		// The keys in the bullets text are not quoted, which JSON needs.
+		LitJson.JsonData data = LitJson.JsonMapper.ToObject(System.Text.RegularExpressions.Regex.Replace(json, @"([{,])\s*(\w+)\s*:", "$1\"$2\":"));
+		Dictionary<int, DTO.BulletMetaInfo> bulletsData = new Dictionary<int, DTO.BulletMetaInfo>();
+		foreach (string key in data.Keys) {
+			LitJson.JsonData bullet = data[key];
+			bulletsData.Add(System.Convert.ToInt32(key), new DTO.BulletMetaInfo((int)bullet["id"], (int)bullet["Speed"], (int)bullet["demage"], (string)bullet["spriteName"], (Bullet_Pattern)(int)bullet["pattern"]));
+		}
+		return bulletsData;
 	}
 	public enum PICK_UP {
 		RATE_OF_FIRE,

@@ -217,9 +217,8 @@ public class PlayScreen : MonoBehaviour
 	}
 	public void onUnlockEpisodePressed() {
 	 	int cash  = PreferenceManager.GetCash();
-		// The comparison is strict, so cash equal to the cost opens the in-app screen. For
-		// example, exactly 1800 cash cannot unlock episode 2.
-		if (cash >getEpisodeUnlockCost(selectedEpisode)) {
+		// Cash equal to the cost is enough, as in the store: exactly 1800 cash unlocks episode 2.
+		if (cash >=getEpisodeUnlockCost(selectedEpisode)) {
 			UnlockEpisodePanel.SetActive(false);
 			EpisodeBars.animation.Play();
 			PreferenceManager.addCash(-getEpisodeUnlockCost(selectedEpisode));

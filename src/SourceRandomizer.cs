@@ -16,7 +16,7 @@ public class SourceRandomizer : MonoBehaviour
        // save the first child position as our start position
        Vector3 firstChildPosition = spawningMonster.GetChild(0).position;
        // set the rest of positions to it relatively
-       for(int n = 1; n < spawningMonster.childCount -1; n++)	{
+       for(int n = 1; n < spawningMonster.childCount; n++)	{
            // Range(100,200) yields 100 to 199; an even roll flips the sign, so 150 becomes -150
            // while 137 stays +137.
            int randomX = UnityEngine.Random.Range(100,200);

@@ -55,8 +55,8 @@ public class StoreMain : MonoBehaviour
 	}
 	
 	public void weaponNextPressed() {
-		// Browsing stops at weapon 7.
-		if (weaponIndex<7) {
+		// Browsing stops at the last row of WeaponsDetail.
+		if (weaponIndex<WeaponsDetail.GetLength(0)) {
 			weaponIndex++;
 			loadWeaponDetails();
 		}

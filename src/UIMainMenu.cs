@@ -40,6 +40,7 @@ public class UIMainMenu : MonoBehaviour
 		if (Constant.isMusicEnabled) {
 			Constant.pauseMenuMusic(false);
 		}
+		ShowAds();
 	}
 	
 	/*********						Functionalities					***********/

@@ -63,6 +63,7 @@ namespace UnityEngine
             Engine.Register(this);
         }
 
+        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
