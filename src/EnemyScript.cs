@@ -20,6 +20,11 @@ public class EnemyScript : Entity {
 	}
 	
 	public void OnTriggerEnter(Collider colObject) {
+		// A suicider ends in the ship it hits.
+		if (colObject.gameObject.CompareTag(Constant.TAG_PLAYER) && GetComponent<SuciderMovementScript>() != null && !isDead) {
+			die();
+			return;
+		}
 		PlayerBullet bullet = colObject.gameObject.GetComponent<PlayerBullet>();
 		if (bullet == null || !bullet.isPlayerBullet || isDead)
 			return;

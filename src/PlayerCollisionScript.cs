@@ -59,6 +59,12 @@ public class PlayerCollisionScript : MonoBehaviour {
 			currentHealth = 0;
 			isDead = true;
 			Constant.getSoundManager().playSound(Constant.Sounds.PLAYERDIE);
+			// The wreck neither fires nor takes hits, so the level cannot be won after it is lost.
+			GetComponent<Collider>().enabled = false;
+			PlayerEntity ship = GetComponent<PlayerEntity>();
+			ship.mCannon.triggerOff();
+			ship.mSecondryCannon1.triggerOff();
+			ship.mSecondryCannon2.triggerOff();
 			Root.isWon = false;
 			Root.showLevelFailCompleteScreen();
 		}

@@ -16,9 +16,9 @@ public static class PreferenceManager {
 	private const string TUTORIAL_PLAYED = "TutorialPlayed";
 	private const string ADS_REMOVED = "AdsRemoved";
 	private const string LIKED_FB = "LikedFB";
-	// Player health is 100 plus 10 per bought Health level; attack is 10, the bullets' demage in
+	// Player health is 200 plus 10 per bought Health level; attack is 10, the bullets' demage in
 	// Constant.bullets, plus 1 per bought Attack level.
-	private const int BASE_HEALTH = 100;
+	private const int BASE_HEALTH = 200;
 	private const int HEALTH_STEP = 10;
 	private const int BASE_ATTACK = 10;
 	private const int ATTACK_STEP = 1;

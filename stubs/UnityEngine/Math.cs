@@ -93,21 +93,22 @@ namespace UnityEngine
 
         public static Quaternion Inverse(Quaternion q) { q = q.normalized; return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
-        public static Quaternion operator *(Quaternion a, Quaternion b)
+        public static Quaternion operator *(Quaternion a, Quaternion b) { return Product(a.normalized, b.normalized); }
+
+        public static Vector3 operator *(Quaternion q, Vector3 v)
         {
-            a = a.normalized; b = b.normalized;
+            q = q.normalized;
+            Quaternion r = Product(Product(q, new Quaternion(v.x, v.y, v.z, 0)), new Quaternion(-q.x, -q.y, -q.z, q.w));
+            return new Vector3(r.x, r.y, r.z);
+        }
+
+        static Quaternion Product(Quaternion a, Quaternion b)
+        {
             return new Quaternion(
                 a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
                 a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
                 a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w,
                 a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
-        }
-
-        public static Vector3 operator *(Quaternion q, Vector3 v)
-        {
-            q = q.normalized;
-            Quaternion r = q * new Quaternion(v.x, v.y, v.z, 0) * new Quaternion(-q.x, -q.y, -q.z, q.w);
-            return new Vector3(r.x, r.y, r.z);
         }
     }
 

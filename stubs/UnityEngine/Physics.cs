@@ -89,7 +89,7 @@ namespace UnityEngine
                     now.Add(key);
                     string message = contacts.Contains(key) ? "OnTriggerStay" : "OnTriggerEnter";
                     Engine.Notify(a.gameObject, message, b);
-                    if (b.Active && a.Active) Engine.Notify(b.gameObject, message, a);
+                    Engine.Notify(b.gameObject, message, a);
                 }
             contacts.Clear();
             contacts.UnionWith(now);
