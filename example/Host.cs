@@ -127,6 +127,8 @@ public static class Host
         if (go.tag != "Untagged") text.Append(" [" + go.tag + "]");
         Vector3 p = go.transform.position;
         text.Append(string.Format(CultureInfo.InvariantCulture, " ({0:0}, {1:0})", p.x, p.y));
+        Vector3 scale = go.transform.localScale;
+        if (scale != Vector3.one) text.Append(string.Format(CultureInfo.InvariantCulture, " scale ({0:0.##}, {1:0.##})", scale.x, scale.y));
         TextMesh mesh = go.GetComponent<TextMesh>();
         if (mesh != null) text.Append(" \"" + mesh.text.Replace(Environment.NewLine, " ") + "\"");
         tk2dSprite sprite = go.GetComponent<tk2dSprite>();

@@ -230,6 +230,8 @@ public static partial class Scenes
         wander.source = points;
         wander.loop = true;
         wander.time = 2;
+        // It waits out of reach above the screen until its fly-in has ended.
+        wander.delay = 2;
         EnemyScript turret = Unit(Prefab("Turret"), s, 40, 40);
         Add<GunRotationScript>(EnemyGun(turret.gameObject, s, Constant.Bullet_Pattern.FOLLOW, 5).gameObject);
         EnemyScript boat = Unit(Prefab("Boat"), s, 50, 30);
