@@ -32,7 +32,7 @@ public class PlayerBullet : Entity {
 	public void setAngleAndShoot(float speed, float angle) {
 		StopAllCoroutines();
 		transform.localRotation = Quaternion.Euler(0, 0, angle);
-		StartCoroutine(straightShot(speed));
+		StartCoroutine(followShot(null, speed, 0, angle));
 	}
 	
 	public void setAngleAndShootLaser(float angle) {
@@ -66,18 +66,7 @@ public class PlayerBullet : Entity {
 		return target != null && target.activeInHierarchy;
 	}
 	
-	IEnumerator straightShot(float speed) {
-		while (true) {
-			yield return new WaitForEndOfFrame();
-			transform.Translate(new Vector3(speed, 0, 0));
-			if (isOutOfBound()) {
-				this.Recycle();
-				yield break;
-			}
-			yield return Constant._sync(this);
-		}
-	}
-	
+	// Without a target the shot keeps its angle.
 	IEnumerator followShot(GameObject target, float speed, float tolerance, float angle) {
 		while (true) {
 			yield return new WaitForEndOfFrame();

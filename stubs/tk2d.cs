@@ -70,8 +70,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
     bool playing;
 
     public tk2dSprite Sprite { get { return GetComponent<tk2dSprite>(); } }
-    public bool Playing { get { return playing; } }
-    public tk2dSpriteAnimationClip CurrentClip { get { return current; } }
 
     tk2dSpriteAnimationClip DefaultClip
     {

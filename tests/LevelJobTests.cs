@@ -69,6 +69,7 @@ public class LevelJobTests
         Play.Run("wait 3");
         Assert.NotEqual(from, teleporter.position);
         Assert.NotEmpty(Shots(false));
+        Assert.Equal(0, Engine.ErrorCount);
     }
 
     [Fact]
@@ -158,6 +159,7 @@ public class LevelJobTests
             Assert.NotNull(Play.Player.GetComponent<RandomMovement>());
             // The episode 5 boss at difficulty 1 only retreats; the others blow up part by part.
             if (episode < 5) Assert.Contains(Engine.Roots(), go => go.name == "Blast(Clone)");
+            Assert.Equal(0, Engine.ErrorCount);
         }
     }
 

@@ -40,7 +40,7 @@ namespace UnityEngine
 
         /// <summary>The GUI.Label texts of the last frame.</summary>
         public static readonly List<string> Labels = new List<string>();
-        public static int Frame { get; private set; }
+        internal static int Frame { get; private set; }
         public static bool QuitRequested { get; internal set; }
         public static string LoadedScene { get; private set; }
         /// <summary>Errors and exceptions logged so far.</summary>
