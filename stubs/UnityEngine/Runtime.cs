@@ -48,17 +48,13 @@ namespace UnityEngine
 
     public static class Resources
     {
-        // What the host registered under the name, else a text file in the output's Resources folder.
+        // What the host registered under the name, else a .json text file in the output's Resources folder.
         public static Object Load(string path)
         {
             Object registered;
             if (Engine.resources.TryGetValue(path, out registered)) return registered;
-            string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
-            foreach (string ext in new[] { ".txt", ".json", ".bytes" })
-            {
-                string file = Path.Combine(folder, path + ext);
-                if (File.Exists(file)) return new TextAsset { name = path, text = File.ReadAllText(file) };
-            }
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
+            if (File.Exists(file)) return new TextAsset { name = path, text = File.ReadAllText(file) };
             return null;
         }
     }
