@@ -34,6 +34,9 @@ public class PlayerControlScript : TouchHandler {
 	}
 	
 	public void showLevelFailCompleteScreen() {
+		// The first result stands: a win or a loss that comes after it changes nothing.
+		if (Constant.IS_LEVEL_COMPLETE_SCREEN_ACTIVE)
+			return;
 		Constant.IS_LEVEL_COMPLETE_SCREEN_ACTIVE = true;
 		if (isWon) {
 			int stars = Constant.getStars();

@@ -203,6 +203,20 @@ public class LevelJobTests
     }
 
     [Fact]
+    public void AShipLostAfterTheBossIsBeatenShowsTheFailPanelOnlyAndSavesNothing()
+    {
+        Play.Start();
+        Play.StartLevel(1, 1);
+        for (int t = 0; t < 120 && !Play.Log.Contains("LEVEL COMPLETE"); t++) Play.PlayToEnd(1);
+        Play.Player.damagePlayer(100000);
+        Play.Run("wait 5");
+        Assert.True(Play.Root.LevelFailPanel.activeSelf);
+        Assert.False(Play.Root.LevelCompletePanel.activeSelf);
+        Assert.Equal(0, PreferenceManager.GetLevelCompleteStatus(1, 1));
+        Assert.Equal(0, PreferenceManager.GetCoins());
+    }
+
+    [Fact]
     public void PauseStopsTheWorldShowsThePanelResumesAndIsIgnoredOnTheLevelEndScreen()
     {
         Play.Start();
