@@ -128,7 +128,7 @@ public static partial class Scenes
     static SecondaryCannon SideGun(string name, GameObject ship, float x, Stage s)
     {
         SecondaryCannon gun = Add<SecondaryCannon>(Obj(name, ship, x, 10));
-        gun.bulletPrefab = s.bullet;
+        gun.bulletPrefab = Shot(name + "Bullet", 8, 16);
         gun.Rocket1Prefab = Shot("Rocket1", 10, 20);
         gun.Rocket2Prefab = Shot("Rocket2", 12, 24);
         gun.clusterPrefab = s.cluster;

@@ -90,6 +90,8 @@ public class LevelJobTests
             List<PlayerBullet> mine = Shots(true);
             string shot = shots[weapon - 1];
             Assert.True(mine.Exists(b => b.name == shot || b.SpriteName == shot || (shot == "TrackerGun" && b.GetComponent<tk2dSpriteAnimator>() != null)), shot + string.Join(",", mine.Select(b => b.name + "/" + b.SpriteName)));
+            // The side guns' shots come from their own pools, so the main cannon's keep their kind.
+            Assert.DoesNotContain(mine, b => b.name == "PlayerBullet(Clone)" && (b.isSecondaryLazer || b.GetComponent<tk2dSpriteAnimator>() != null));
             Play.Run("press Root onMenuButtonPressed", "wait 0.5");
         }
         Play.Run("press PlayScreen onSelectEpisodeButtonPressed", "press LevelPanel/1 onLevelButtonPressed", "wait 3");
