@@ -227,7 +227,10 @@ public static partial class Scenes
         Add<BonusEnemyScript>(bonus.gameObject);
         Add<PickUpManager>(bonus.gameObject).mPickUpPrefab = s.pickUp;
         RandomMovement wander = Add<RandomMovement>(bonus.gameObject);
-        wander.source = points;
+        // Points of its own, the first in mid-screen: SourceRandomizer scatters the others around it.
+        wander.source = Obj("BonusPath");
+        for (int i = 0; i < 4; i++) Obj("Point" + i, wander.source, 240, 400);
+        Add<SourceRandomizer>(bonus.gameObject);
         wander.loop = true;
         wander.time = 2;
         // It waits out of reach above the screen until its fly-in has ended.
