@@ -64,6 +64,11 @@ public static class Host
                 foreach (KeyValuePair<string, string> pref in Engine.Prefs) Console.WriteLine(pref.Key + " = " + pref.Value);
                 Engine.Step();
                 break;
+            case "background":
+                Engine.Pause(true);
+                Engine.Pause(false);
+                Engine.Step();
+                break;
             case "quit":
                 Engine.Quit();
                 break;

@@ -24,6 +24,14 @@ public class MenuJobTests
     }
 
     [Fact]
+    public void ComingBackFromTheBackgroundReportsAnAppOpen()
+    {
+        Play.Start();
+        Play.Run("background");
+        Assert.Equal(2, Play.Log.Split("[Upsight] requestAppOpen").Length - 1);
+    }
+
+    [Fact]
     public void MainMenuSwitchesScreensAsksForAdsAndEscapeGoesBackThenQuits()
     {
         Play.Start();

@@ -1,8 +1,8 @@
 // Stand-in for the engine's player loop. It owns every object, runs the lifecycle (Awake, OnEnable,
-// Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy, OnApplicationQuit), coroutines, Invoke,
-// SendMessage, Instantiate, Destroy and scene loads, one fixed 1/60 s frame per Step. Its public
-// members are the few a host program needs: register scenes and resources, build objects, step
-// frames, feed input and read the GUI labels.
+// Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy, OnApplicationPause, OnApplicationQuit),
+// coroutines, Invoke, SendMessage, Instantiate, Destroy and scene loads, one fixed 1/60 s frame per
+// Step. Its public members are the few a host program needs: register scenes and resources, build
+// objects, step frames, feed input, send the app to the background and read the GUI labels.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -133,6 +133,12 @@ namespace UnityEngine
             quitSent = true;
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (!mb.destroyed && mb.gameObject.isLive) Call(mb, "OnApplicationQuit");
+        }
+
+        /// <summary>The app leaves the foreground (true) or comes back (false): OnApplicationPause goes to the active objects.</summary>
+        public static void Pause(bool paused)
+        {
+            foreach (GameObject go in LiveObjects()) Notify(go, "OnApplicationPause", paused);
         }
 
         /// <summary>Drops every object, scene, resource, timer and input, for a fresh run.</summary>
