@@ -246,7 +246,7 @@ public static class Constant {
 			return PreferenceManager.GetWeaponBought(Player_Secondary_Weapon_Type.Shield.ToString());
 		}
 		// Assigning passes the bought count minus the assigned value to SetWeaponConsumed, so 5
-		// bought and 2 assigned stores 3. The getter reads only the bought count.
+		// bought and 2 assigned consumes 3 and stores 2. The getter reads only the bought count.
 		set {           
 			int count = PreferenceManager.GetWeaponBought(Player_Secondary_Weapon_Type.Shield.ToString()) - value;
 			Debug.Log(count.ToString());

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The jobs of JOBS.md that run in the tutorial and the levels, one test each.</summary>
+/// <summary>The jobs that run in the tutorial and the levels, one test each.</summary>
 public class LevelJobTests
 {
     static List<GameObject> Roots(string name) { return Engine.Roots().Where(go => go.activeSelf && go.name == name).ToList(); }

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The jobs of JOBS.md that run in the splash and the menu, one test each.</summary>
+/// <summary>The jobs that run in the splash and the menu, one test each.</summary>
 public class MenuJobTests
 {
     static bool Active(string path) { return Play.Find(path) != null; }
