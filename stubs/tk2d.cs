@@ -30,7 +30,6 @@ public class tk2dSprite : MonoBehaviour
     }
 }
 
-[Serializable]
 public class tk2dSpriteAnimationFrame
 {
     public int spriteId;
@@ -38,7 +37,6 @@ public class tk2dSpriteAnimationFrame
     public string eventInfo = "";
 }
 
-[Serializable]
 public class tk2dSpriteAnimationClip
 {
     public enum WrapMode { Loop, Once }
@@ -62,7 +60,6 @@ public class tk2dSpriteAnimation : UnityEngine.Object
 public class tk2dSpriteAnimator : MonoBehaviour
 {
     public tk2dSpriteAnimation Library;
-    public int DefaultClipId;
     public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int> AnimationEventTriggered;
     tk2dSpriteAnimationClip current;
     float clipTime;
@@ -73,7 +70,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
     tk2dSpriteAnimationClip DefaultClip
     {
-        get { return Library != null && DefaultClipId < Library.clips.Length ? Library.clips[DefaultClipId] : null; }
+        get { return Library != null && Library.clips.Length > 0 ? Library.clips[0] : null; }
     }
 
     public void Play(string name) { Play(Library == null ? null : Library.GetClipByName(name), 0); }

@@ -586,23 +586,18 @@ namespace UnityEngine
             return copy;
         }
 
-        // Copies what the engine would serialize: public and [SerializeField] fields of plain,
-        // engine and [Serializable] types. References into the copied hierarchy point into the copy.
+        // Copies what the engine would serialize: public and [SerializeField] fields of plain and
+        // engine types and arrays of them. References into the copied hierarchy point into the copy.
         static void CopyFields(Component source, Component target, Dictionary<Object, Object> map)
         {
             for (Type t = source.GetType(); t != typeof(Component); t = t.BaseType)
-                CopyObjectFields(t, source, target, map);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+                    object value;
+                    if (CopyValue(f.GetValue(source), f.FieldType, map, out value)) f.SetValue(target, value);
+                }
             target.CopyStateFrom(source);
-        }
-
-        static void CopyObjectFields(Type t, object source, object target, Dictionary<Object, Object> map)
-        {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
-                object value;
-                if (CopyValue(f.GetValue(source), f.FieldType, map, out value)) f.SetValue(target, value);
-            }
         }
 
         static bool CopyValue(object value, Type type, Dictionary<Object, Object> map, out object result)
@@ -615,7 +610,7 @@ namespace UnityEngine
                 if (value != null && map.TryGetValue((Object)value, out mapped)) result = mapped;
                 return true;
             }
-            if (type.IsValueType) return type.Namespace == "UnityEngine" || type.IsDefined(typeof(SerializableAttribute), false);
+            if (type.IsValueType) return type.Namespace == "UnityEngine";
             if (type.IsArray)
             {
                 Type element = type.GetElementType();
@@ -627,29 +622,6 @@ namespace UnityEngine
                     if (!CopyValue(from.GetValue(i), element, map, out item)) return false;
                     to.SetValue(item, i);
                 }
-                result = to;
-                return true;
-            }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                if (value == null) return true;
-                Type element = type.GetGenericArguments()[0];
-                IList to = (IList)Activator.CreateInstance(type);
-                foreach (object each in (IList)value)
-                {
-                    object item;
-                    if (!CopyValue(each, element, map, out item)) return false;
-                    to.Add(item);
-                }
-                result = to;
-                return true;
-            }
-            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type))
-            {
-                if (value == null) return true;
-                object to = Activator.CreateInstance(value.GetType(), true);
-                for (Type t = value.GetType(); t != null && t != typeof(object); t = t.BaseType)
-                    CopyObjectFields(t, value, to, map);
                 result = to;
                 return true;
             }

@@ -8,8 +8,8 @@ namespace UnityEngine
 {
     public sealed class Material : Object
     {
-        public Vector2 mainTextureOffset;
-        public void SetTextureOffset(string propertyName, Vector2 offset) { mainTextureOffset = offset; }
+        // Nothing is drawn, so the offset goes nowhere.
+        public void SetTextureOffset(string propertyName, Vector2 offset) { }
     }
 
     public class Renderer : Component
@@ -28,7 +28,7 @@ namespace UnityEngine
     {
         public bool loop;
         /// <summary>Seconds a clip lasts; one that does not loop stops after it.</summary>
-        public float length = 1;
+        const float length = 1;
         bool playing, paused;
         float played, startedAt;
 
@@ -59,7 +59,7 @@ namespace UnityEngine
         }
     }
 
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Loop = 2, PingPong = 4, ClampForever = 8 }
 
     public sealed class AnimationEvent
     {
@@ -141,8 +141,6 @@ namespace UnityEngine
         {
             foreach (AnimationState s in states) { s.playing = false; s.time = 0; }
         }
-
-        public bool isPlaying { get { return states.Exists(s => s.playing); } }
 
         public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
 

@@ -16,7 +16,7 @@ namespace UnityEngine
         internal static float realTime;
     }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
@@ -97,7 +97,6 @@ namespace UnityEngine
         }
     }
 
-    [Serializable]
     public class GUIStyle { }
 
     public static class GUI
