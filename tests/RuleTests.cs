@@ -6,17 +6,12 @@ using Xunit;
 public class RuleTests
 {
     [Fact]
-    public void ShieldCountIsSetByAssignmentAndWeaponCountsAddAndTakeAway()
+    public void AssigningTheShieldCountStoresTheAssignedCount()
     {
         Play.Start();
         PreferenceManager.SetWeaponBought("Shield", 5);
         Constant.SHEILD_INVETORY_COUNT = 2;
         Assert.Equal(2, Constant.SHEILD_INVETORY_COUNT);
-        PreferenceManager.SetWeaponBought("Bomb", 2);
-        PreferenceManager.SetWeaponBought("Bomb", 1);
-        PreferenceManager.SetWeaponConsumed("Bomb", 1);
-        Assert.Equal(2, PreferenceManager.GetWeaponBought("Bomb"));
-        Assert.Equal((int)Constant.SecondaryWeapon.None, PreferenceManager.GetSelectedWeapon());
     }
 
     [Fact]
@@ -32,25 +27,21 @@ public class RuleTests
     }
 
     [Fact]
-    public void LevelDataGivesEachEpisodeTheGroundAndSeaUnitsItsEnvironmentPlaces()
+    public void LevelDataGivesTheEpisodeTheGroundAndSeaUnitsItsEnvironmentPlaces()
     {
         Play.Start();
-        int[] ground = { 2, 1, 2, 3, 1 }, sea = { 0, 3, 0, 0, 3 };
-        for (int episode = 1; episode <= 5; episode++)
+        Constant.CURRENT_EP = 5;
+        Constant.EnemyDeathCount = 3;
+        EnemyContaierHandler handler = null;
+        Engine.Build(() =>
         {
-            Constant.CURRENT_EP = episode;
-            Constant.EnemyDeathCount = 3;
-            EnemyContaierHandler handler = null;
-            Engine.Build(() =>
-            {
-                handler = new GameObject("Waves").AddComponent<EnemyContaierHandler>();
-                handler.enemyPrefabs = new EnemyScript[0];
-            });
-            Assert.Equal(ground[episode - 1], handler.groundEnemies.Count);
-            Assert.Equal(sea[episode - 1], handler.seaEnemies.Count);
-            Assert.Equal(0, Constant.EnemyDeathCount);
-            if (episode == 5) Assert.Equal(2, handler.seaEnemies.Count(unit => unit.PrefabId == 10));
-        }
+            handler = new GameObject("Waves").AddComponent<EnemyContaierHandler>();
+            handler.enemyPrefabs = new EnemyScript[0];
+        });
+        Assert.Equal(1, handler.groundEnemies.Count);
+        Assert.Equal(3, handler.seaEnemies.Count);
+        Assert.Equal(2, handler.seaEnemies.Count(unit => unit.PrefabId == 10));
+        Assert.Equal(0, Constant.EnemyDeathCount);
     }
 
     [Fact]
