@@ -56,8 +56,10 @@ public class Cannon : MonoBehaviour {
 
 	public void triggerOn() {
 		isTriggerOn = true;
-		// Each call starts its own Fire chain, so call this only while the trigger is off.
-		Invoke("Fire", startDelay);
+		// A Fire still pending, even one left by triggerOff, carries on the one chain.
+		if (!IsInvoking("Fire")) {
+			Invoke("Fire", startDelay);
+		}
 	}
 	
 	public void triggerOff() {

@@ -23,8 +23,10 @@ public class CannonSecondryEmo : MonoBehaviour {
 		mBulletPattern = Emo.MetaInfo.pattern;
 		isTriggerOn = true;
 		// The first volley comes after 1 s. Fire then repeats itself every 0.1 s while isTriggerOn
-		// stays true.
-		Invoke("Fire", 1f);
+		// stays true; a Fire still pending keeps that one chain going.
+		if (!IsInvoking("Fire")) {
+			Invoke("Fire", 1f);
+		}
 	}
 
 	/// <summary>
@@ -32,7 +34,9 @@ public class CannonSecondryEmo : MonoBehaviour {
 	/// </summary>
 	public void triggerOn() {
 		isTriggerOn = true;
-		Invoke ("Fire", 1f);
+		if (!IsInvoking("Fire")) {
+			Invoke ("Fire", 1f);
+		}
 	}
 	
 	

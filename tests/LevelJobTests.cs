@@ -314,9 +314,11 @@ public class LevelJobTests
             side.RightCannon = ship.transform.FindChild("SecondaryCannon2").gameObject;
         });
         Play.Run("wait 0.1");
+        // Turned on again while the first volley waits, it still fires one volley at a time.
+        Play.Player.transform.FindChild("Side").GetComponent<CannonSecondryEmo>().triggerOn(Constant.Bullet_Pattern.STRAIGHT, 0);
         Play.Player.transform.FindChild("Side").GetComponent<CannonSecondryEmo>().triggerOn(Constant.Bullet_Pattern.STRAIGHT, 0);
         Play.Run("wait 1.05");
-        Assert.Contains(Play.Player.transform.FindChild("SecondaryCannon1").Cast<Transform>(), shot => shot.GetComponent<SecondryEmo>() != null);
+        Assert.Single(Play.Player.transform.FindChild("SecondaryCannon1").Cast<Transform>(), shot => shot.GetComponent<SecondryEmo>() != null);
     }
 
     [Fact]

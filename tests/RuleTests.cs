@@ -45,6 +45,20 @@ public class RuleTests
     }
 
     [Fact]
+    public void AGunTurnedOffAndOnBeforeItsNextShotKeepsItsRateOfFire()
+    {
+        Play.Start();
+        Play.StartLevel(1, 1);
+        Cannon gun = Play.Find("Player/Cannon").GetComponent<Cannon>();
+        gun.triggerOff();
+        gun.triggerOn();
+        Play.Run("wait 2");
+        // Shots move 10 a frame, so those below 140 left in the last 14 frames: one volley of two.
+        float from = gun.transform.position.y;
+        Assert.Equal(2, Engine.Roots().Count(go => go.activeSelf && go.name == "PlayerBullet(Clone)" && go.transform.position.y - from < 140));
+    }
+
+    [Fact]
     public void PoolReusesRecycledCopiesAndDestroysWhatItDidNotSpawn()
     {
         Play.Start();

@@ -467,6 +467,11 @@ namespace UnityEngine
             invokes.Add(new Invocation { owner = owner, method = method, time = Time.time + delay });
         }
 
+        internal static bool IsInvoking(MonoBehaviour owner, string method)
+        {
+            return invokes.Exists(i => !i.done && i.owner == (object)owner && i.method == method);
+        }
+
         static void RunInvokes()
         {
             foreach (Invocation inv in invokes.ToArray())

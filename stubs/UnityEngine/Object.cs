@@ -177,6 +177,7 @@ namespace UnityEngine
         internal bool started;
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
+        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
         public void StopAllCoroutines() { Engine.StopCoroutines(this); }
         public static void print(object message) { Debug.Log(message); }
