@@ -137,7 +137,7 @@ public class EnvironmentControllerScript : MonoBehaviour
     {
         string targetTag = unitType == Constant.Theater.LAND ? Constant.TAG_GROUND : Constant.TAG_SEA;
         Queue<EnemyDefinition> Enemies = unitType == Constant.Theater.LAND ? EnemySpawner.groundEnemies : EnemySpawner.seaEnemies;
-        for (int i = 0; i < Enemies.Count; i++)
+        while (Enemies.Count > 0)
         {
             var EnemyDef = Enemies.Dequeue();
 

@@ -70,6 +70,13 @@ public class LevelJobTests
         Assert.NotEqual(from, teleporter.position);
         Assert.NotEmpty(Shots(false));
         Assert.Equal(0, Engine.ErrorCount);
+
+        // A new stretch takes every waiting ground definition, six as well as one.
+        EnvironmentControllerScript environment = world.GetComponent<EnvironmentControllerScript>();
+        for (int i = 0; i < 6; i++)
+            environment.EnemySpawner.groundEnemies.Enqueue(new EnemyDefinition { PrefabId = 6, location = Constant.EnemyLocation.GROUND, count = 1 });
+        environment.onEnvironmentCreated(world.GetChild(0).Cast<Transform>().First(layout => layout.gameObject.activeSelf).Cast<Transform>().Select(point => point.gameObject).ToList());
+        Assert.Empty(environment.EnemySpawner.groundEnemies);
     }
 
     [Fact]
