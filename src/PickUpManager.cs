@@ -26,8 +26,8 @@ public class PickUpManager : MonoBehaviour {
 		// for testing
 		PickUpScript pickUp = (PickUpScript)GameObject.Instantiate(mPickUpPrefab, this.transform.position, Quaternion.identity);
 		// The bonus text is parented to the pickup so it moves along with it while the tutorial
-		// runs.
-		if(Constant.IS_TUTORIAL_ACTIVE){
+		// runs. A collected pickup takes the text with it, so later pickups come without it.
+		if(Constant.IS_TUTORIAL_ACTIVE && GameObject.FindGameObjectWithTag("BonusText") != null){
 			GameObject.FindGameObjectWithTag("BonusText").SetActive(true);
 			GameObject.FindGameObjectWithTag("BonusText").transform.localPosition = pickUp.transform.localPosition;
 			GameObject.FindGameObjectWithTag("BonusText").transform.parent = pickUp.transform;	

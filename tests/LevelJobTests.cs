@@ -37,11 +37,16 @@ public class LevelJobTests
         Assert.NotNull(Play.Find("Tutorial/Bonus"));
         Play.Run("wait 1.6");
         Assert.Equal("PickUp(Clone)", Play.Find("BonusText").transform.parent.name);
+        // The pickup is caught with the bonus text on it, and the bonus sends the next one all the same.
+        Play.Run("wait 4.3", "drag 240 100 400 150", "drag 400 150 240 100");
+        Assert.Contains("pick up sound playing", Play.Log);
+        Assert.Equal(4, Play.Find("Player/Cannon").GetComponent<Cannon>().numberOfBullets);
+        Play.Run("wait 1");
+        Assert.Single(Roots("PickUp(Clone)"));
+        Assert.Equal(0, Engine.ErrorCount);
         Play.Run("drag 240 100 400 100", "wait 2");
         Assert.NotNull(Play.Find("Tutorial/EnemyUnits"));
         Play.Run("wait 3");
-        Assert.Contains("pick up sound playing", Play.Log);
-        Assert.Equal(4, Play.Find("Player/Cannon").GetComponent<Cannon>().numberOfBullets);
         Play.Run("drag 400 100 160 100", "wait 2", "drag 160 100 240 100", "wait 2", "drag 240 100 320 100", "wait 2");
         Assert.NotNull(Play.Find("Tutorial/TutorialComplete"));
         Play.Run("wait 5.1");
