@@ -364,7 +364,11 @@ public class SecondaryCannon : MonoBehaviour {
                 break;
             }
             case Constant.Player_Secondary_Weapon_Type.TrackerGun: {
-                var anim = mBullet.gameObject.AddComponent<tk2dSpriteAnimator>();
+                // Pooled bullets come back with the animator they were given before.
+                var anim = mBullet.GetComponent<tk2dSpriteAnimator>();
+                if (anim == null) {
+                    anim = mBullet.gameObject.AddComponent<tk2dSpriteAnimator>();
+                }
                 anim.Library = animLibrary;
                 anim.Play("TrackerFire");
                 mBullet.DAMAGE = 45;

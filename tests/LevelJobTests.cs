@@ -104,6 +104,15 @@ public class LevelJobTests
             Assert.True(mine.Exists(b => b.name == shot || b.SpriteName == shot || (shot == "TrackerGun" && b.GetComponent<tk2dSpriteAnimator>() != null)), shot + string.Join(",", mine.Select(b => b.name + "/" + b.SpriteName)));
             // The side guns' shots come from their own pools, so the main cannon's keep their kind.
             Assert.DoesNotContain(mine, b => b.name == "PlayerBullet(Clone)" && (b.isSecondaryLazer || b.GetComponent<tk2dSpriteAnimator>() != null));
+            if (shot == "TrackerGun")
+            {
+                // Reused tracker shots keep the one animator they were given: with it gone, none is left.
+                Play.Run("wait 3");
+                List<PlayerBullet> tracked = Shots(true).Where(b => b.GetComponent<tk2dSpriteAnimator>() != null).ToList();
+                tracked.ForEach(b => Object.Destroy(b.GetComponent<tk2dSpriteAnimator>()));
+                Play.Run("wait 0.02");
+                Assert.DoesNotContain(tracked, b => b.GetComponent<tk2dSpriteAnimator>() != null);
+            }
             Play.Run("press Root onMenuButtonPressed", "wait 0.5");
         }
         Play.Run("press PlayScreen onSelectEpisodeButtonPressed", "press LevelPanel/1 onLevelButtonPressed", "wait 3");
