@@ -115,6 +115,7 @@ public class Cannon : MonoBehaviour {
 			
 			laserInstace = getBullet(newPosVector);
 			laserInstace.isLaser = true;
+			LaserObject = laserInstace.gameObject;
 			//Check if boss then assign gameobject
 			BossScript boss = gameObject.transform.parent.GetComponent<BossScript>();
 			if (boss != null) {

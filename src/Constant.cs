@@ -196,7 +196,7 @@ public static class Constant {
 	public static UnityEngine.Coroutine _sync(MonoBehaviour onBehaviour) {
 		if (GAME_TIMESCALE == 1)
 			return null;
-		if (!onBehaviour.gameObject.activeSelf)
+		if (!onBehaviour.gameObject.activeInHierarchy)
 			return null;
 		return onBehaviour.StartCoroutine(PauseRoutine());
 	}
@@ -286,17 +286,19 @@ public static class Constant {
 	public static bool AdsRemoved = false;
 	public static bool TAPJOY_INIT = false;
 	/// <summary>
-	/// Toggles isMusicEnabled and the music together. Pause keeps the playback position, so Play
-	/// resumes from it.
+	/// Toggles isMusicEnabled and the music, where the scene has it, together. Pause keeps the
+	/// playback position, so Play resumes from it.
 	/// </summary>
 	public static void handleSound() {
 		GameObject tempMusicObject = GameObject.FindGameObjectWithTag(TAG_BGMUSIC); 
 		if(isMusicEnabled) {
 			isMusicEnabled = false;
-			tempMusicObject.audio.Pause();
+			if(null != tempMusicObject)
+				tempMusicObject.audio.Pause();
 		}else {
 			isMusicEnabled = true;
-			tempMusicObject.audio.Play();
+			if(null != tempMusicObject)
+				tempMusicObject.audio.Play();
 		}
 	}
 	/// <summary>

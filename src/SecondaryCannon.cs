@@ -158,6 +158,7 @@ public class SecondaryCannon : MonoBehaviour {
             Vector3 posVect = gameObject.transform.position;
             laserInstace = getBullet(posVect);
             laserInstace.isLaser = true;
+            LaserObject = laserInstace.gameObject;
             BossScript mController = gameObject.transform.parent.GetComponent<BossScript>();
             if (mController != null) {
                 mController.Laser = laserInstace.gameObject;

@@ -23,10 +23,10 @@ public class StoreMain : MonoBehaviour
 	int weaponIndex=1;
 	// Use this for initialization
 	void Start () {
+		Constant.SELECTED_SECONDARY_WEAPON = PreferenceManager.GetSelectedWeapon();
 		loadWeaponDetails();
 		updateCash();
 		updateCoins();
-		Constant.SELECTED_SECONDARY_WEAPON = PreferenceManager.GetSelectedWeapon();
 	}
 	
 	// Update is called once per frame

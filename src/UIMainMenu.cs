@@ -110,8 +110,8 @@ public class UIMainMenu : MonoBehaviour
 	}
 	
 	public void showInAppScreen() {
-		// Each call adds the handler again, so one event refreshes the store texts once per
-		// subscription.
+		// The view drops its listeners when hidden, so the handler is added again here, once.
+		InAppView.GetComponent<InAppScreenHandler>().UpdateCashAndCoins -= updateCashAndCoins;
 		InAppView.GetComponent<InAppScreenHandler>().UpdateCashAndCoins += updateCashAndCoins;
 		InAppView.SetActive(true);
 		
@@ -163,7 +163,7 @@ public class UIMainMenu : MonoBehaviour
 	}
 	
 	void OnEnable() {
-		// These are static events that hold this object, so OnDisable removes both.
+		// These events hold this object, so OnDisable removes all three.
 		InAppHandler.AdStatusRecieved +=adStatusReceived;
 		InAppHandler.CashPurchased+=updateCash;
 		InAppView.GetComponent<InAppScreenHandler>().UpdateCashAndCoins += updateCashAndCoins;
@@ -172,6 +172,7 @@ public class UIMainMenu : MonoBehaviour
 	void OnDisable() {
 		InAppHandler.CashPurchased-=updateCash;
 		InAppHandler.AdStatusRecieved-=adStatusReceived;
+		InAppView.GetComponent<InAppScreenHandler>().UpdateCashAndCoins -= updateCashAndCoins;
 	}
 	
 	/// <summary>
