@@ -337,7 +337,7 @@ public class Cannon : MonoBehaviour {
 		// Every pattern gets PositionOffSet here, and the bullet's z is always pushed 100 below
 		// the spawn z.
 		posVect += new Vector3(PositionOffSet.x, PositionOffSet.y, -100);
-		PlayerBullet item = ObjectPool.Spawn<PlayerBullet>(bulletPrefab, posVect) as PlayerBullet;
+		PlayerBullet item = ObjectPool.Spawn<PlayerBullet>(bulletPrefab, posVect);
 		item.SpriteId = Constant.getBulletSpriteId (BulletSprite);
 		item.isPlayerBullet = isPlayerBullet;
 		
@@ -359,7 +359,7 @@ public class Cannon : MonoBehaviour {
 	private ClusterBullet getClusterBullet(Vector3 posVect) {
 
 		// Cluster shells get no PositionOffSet, sprite or damage setting, unlike getBullet.
-		ClusterBullet item = ObjectPool.Spawn<ClusterBullet>(clusterPrefab, posVect) as ClusterBullet;
+		ClusterBullet item = ObjectPool.Spawn<ClusterBullet>(clusterPrefab, posVect);
 		item.isPlayerBullet = isPlayerBullet;
 
 		item.transform.localScale = new Vector3(BulletScale, BulletScale, BulletScale);

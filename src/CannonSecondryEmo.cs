@@ -54,10 +54,10 @@ public class CannonSecondryEmo : MonoBehaviour {
 	void Fire() {
 		// Each volley spawns one shot per side at the parent's position, then moves it under its
 		// cannon: 20 shots per second.
-		SecondryEmo emoLeft = ObjectPool.Spawn(Emo, base.gameObject.transform.parent.localPosition);
+		SecondryEmo emoLeft = ObjectPool.Spawn(Emo, gameObject.transform.parent.localPosition);
 		emoLeft.transform.parent = leftCannon.transform;
 		emoLeft.fire();
-		SecondryEmo emoRight = ObjectPool.Spawn(Emo, base.gameObject.transform.parent.localPosition);
+		SecondryEmo emoRight = ObjectPool.Spawn(Emo, gameObject.transform.parent.localPosition);
 		emoRight.transform.parent = RightCannon.transform;
 		emoRight.fire();
 		if(isTriggerOn) {
@@ -66,7 +66,7 @@ public class CannonSecondryEmo : MonoBehaviour {
 	}
 	
 	private void straightFire() {
-		SecondryEmo emoToBeFired = ObjectPool.Spawn(Emo, base.gameObject.transform.parent.localPosition);
+		SecondryEmo emoToBeFired = ObjectPool.Spawn(Emo, gameObject.transform.parent.localPosition);
 		emoToBeFired.setAngleAndShoot(10f,90);
 	}
 	
@@ -75,21 +75,21 @@ public class CannonSecondryEmo : MonoBehaviour {
 		float angle = 20f;
 		float degree = 360f/angle;
 		for(int i=0;i<angle;i++) {
-			SecondryEmo emoToBeFired = ObjectPool.Spawn(Emo, base.gameObject.transform.parent.localPosition);
+			SecondryEmo emoToBeFired = ObjectPool.Spawn(Emo, gameObject.transform.parent.localPosition);
 			emoToBeFired.setAngleAndShoot(20f,i*degree);
 		}
 	}
 	
 	private void followFire() {
 		// Aims at the first object found with the enemy tag.
-		GameObject enemy = GameObject.FindGameObjectWithTag("enemy").gameObject;
-		SecondryEmo emoToBeFired = ObjectPool.Spawn(Emo, base.gameObject.transform.parent.localPosition);
+		GameObject enemy = GameObject.FindGameObjectWithTag("enemy");
+		SecondryEmo emoToBeFired = ObjectPool.Spawn(Emo, gameObject.transform.parent.localPosition);
 		emoToBeFired.startFollowShot(enemy);
 	}
 	
 	
 	private void straightDoubleFire() {
-		Vector3 localPosition = base.gameObject.transform.parent.localPosition;
+		Vector3 localPosition = gameObject.transform.parent.localPosition;
 		SecondryEmo emoToBeFired = ObjectPool.Spawn(Emo, new Vector3(localPosition.x - 10, localPosition.y, localPosition.z));
 		emoToBeFired.setAngleAndShoot(10f, 90);
 		emoToBeFired = ObjectPool.Spawn(Emo, new Vector3(localPosition.x + 5, localPosition.y, localPosition.z));

@@ -86,7 +86,7 @@ public class ClusterBullet : Entity {
 	}
 
 	private PlayerBullet getBullet(Vector3 posVect) {
-		PlayerBullet item = ObjectPool.Spawn<PlayerBullet>(BulletPrefab, posVect) as PlayerBullet;
+		PlayerBullet item = ObjectPool.Spawn<PlayerBullet>(BulletPrefab, posVect);
 		item.isPlayerBullet = isPlayerBullet;
 		return item;
 	}

@@ -52,7 +52,7 @@ public class CollisionParentScript : MonoBehaviour {
 	}
 
 	public tk2dSpriteAnimator getDeathAnimation() {
-		tk2dSpriteAnimator item = ObjectPool.Spawn<tk2dSpriteAnimator>(this.deathAnimation, gameObject.transform.position + blastOffet) as tk2dSpriteAnimator;
+		tk2dSpriteAnimator item = ObjectPool.Spawn<tk2dSpriteAnimator>(this.deathAnimation, gameObject.transform.position + blastOffet);
 		return item;
 	}
 

@@ -34,7 +34,7 @@ public class GroupCollisionScript : MonoBehaviour
 		// Parts without a rigidbody ignore bullet hits entirely.
 		if(gameObject.rigidbody != null)
 		{
-			PlayerBullet bullet = (PlayerBullet)colObject.gameObject.GetComponent<PlayerBullet>();
+			PlayerBullet bullet = colObject.gameObject.GetComponent<PlayerBullet>();
 			if (bullet != null && bullet.isPlayerBullet)
 			{
 				// spawn animation if there is one
@@ -49,7 +49,7 @@ public class GroupCollisionScript : MonoBehaviour
 				// the pool on the first hit.
 				if (!bullet.isLaser)
 				{
-					((PlayerBullet)colObject.gameObject.GetComponent<PlayerBullet>()).Recycle();
+					colObject.gameObject.GetComponent<PlayerBullet>().Recycle();
 				}
 				// display damage
 				if (onBulletHit != null) { onBulletHit(PartId, bullet.DAMAGE); }
@@ -64,7 +64,7 @@ public class GroupCollisionScript : MonoBehaviour
 		if (colObject.gameObject.tag.Equals(Constant.TAG_PLAYER))
 		{
 			print ("colliding with GROUP PART");
-			PlayerCollisionScript player = (PlayerCollisionScript) colObject.gameObject.GetComponent<PlayerCollisionScript>();
+			PlayerCollisionScript player = colObject.gameObject.GetComponent<PlayerCollisionScript>();
 			// Runs on every physics step of contact, so damage grows with the time spent touching
 			// the part.
 			player.damagePlayer(1f);

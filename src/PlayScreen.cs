@@ -89,7 +89,7 @@ public class PlayScreen : MonoBehaviour
 		GateClosAnimation();
 		// Gates close at once and reopen 1.5 s later. The episode background and bars are swapped
 		// in GateOpenAnimation while the gates are shut. Each press schedules its own reopen.
-		Invoke("GateOpenAnimation", (1.5f));
+		Invoke("GateOpenAnimation", 1.5f);
 		UnlockEpisodePanel.SetActive(false);
 		EpisodeTitle.GetComponent<TextMesh>().text =EpisodeNames[selectedEpisode-1];
 		// The level list is only refreshed while it is visible; otherwise
@@ -137,7 +137,7 @@ public class PlayScreen : MonoBehaviour
 			ShowLevelBtn.transform.localScale = new Vector3(1,-1,1);
 			ShowLevelBtn.transform.localPosition = new Vector3(ShowLevelBtn.transform.localPosition.x, -458, ShowLevelBtn.transform.localPosition.z );
 		} else {
-			ShowLevelBtn.transform.localPosition = new Vector3(ShowLevelBtn.transform.localPosition.x, (-68), ShowLevelBtn.transform.localPosition.z );
+			ShowLevelBtn.transform.localPosition = new Vector3(ShowLevelBtn.transform.localPosition.x, -68, ShowLevelBtn.transform.localPosition.z );
 			ShowLevelBtn.transform.localScale = new Vector3(1,1,1);
 			LevelPanel.SetActive(false);
 		}	
@@ -230,7 +230,7 @@ public class PlayScreen : MonoBehaviour
 	
 	public void LoadLevel(int Curr_Episode, int Level) {
 		if (selectedEpisode<=5) {
-			ShowLevelBtn.transform.localPosition = new Vector3(ShowLevelBtn.transform.localPosition.x, (-68), ShowLevelBtn.transform.localPosition.z );
+			ShowLevelBtn.transform.localPosition = new Vector3(ShowLevelBtn.transform.localPosition.x, -68, ShowLevelBtn.transform.localPosition.z );
 			ShowLevelBtn.transform.localScale = new Vector3(1,1,1);
 			TakeOff.Play();
 			Constant.hideAdmob();
@@ -246,7 +246,7 @@ public class PlayScreen : MonoBehaviour
 			Constant.CURRENT_LVL=Level;
 			print("Current level : "+Constant.CURRENT_LVL);
 			// The 1.5 s delay lets the take-off and gate animations play before the scene changes.
-			Invoke("LoadLevel", (1.5f));
+			Invoke("LoadLevel", 1.5f);
 		}
 	}
 	

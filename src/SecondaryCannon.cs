@@ -251,7 +251,7 @@ public class SecondaryCannon : MonoBehaviour {
     int waveCurrentCount;
 
     void circularFire() {
-        float numOfBullets = (float)numberOfBullets;
+        float numOfBullets = numberOfBullets;
         // A fixed ring starting at 0 degrees, e.g. 6 bullets at 0, 60, ... 300.
         float partitionAngle = 360 / numOfBullets;
         for (var i = 0; i < numOfBullets; i++) {

@@ -18,7 +18,7 @@ public class SuciderMovementScript : Entity
 	void Start ()
 	{
 		//Find the target plane in the scene hierarchy.
-		TargetPlane = GameObject.FindGameObjectWithTag("Player").gameObject;
+		TargetPlane = GameObject.FindGameObjectWithTag("Player");
         startFollowShot(speed);
 	}
 	

@@ -31,8 +31,8 @@ public class WaveEffectScript : MonoBehaviour {
 		{
 			Vector3 pos = TailSegments[i].transform.localPosition;
 			// Each segment must carry a TailDTO component, or this throws.
-			float xMag =(float)(TailSegments[i].GetComponent("TailDTO") as TailDTO).XMAGNITUDE * RANDOM_MULTIPLIER;
-			float yMag = (float)(TailSegments[i].GetComponent("TailDTO") as TailDTO).YMAGNITUDE * RANDOM_MULTIPLIER;
+			float xMag =(TailSegments[i].GetComponent("TailDTO") as TailDTO).XMAGNITUDE * RANDOM_MULTIPLIER;
+			float yMag = (TailSegments[i].GetComponent("TailDTO") as TailDTO).YMAGNITUDE * RANDOM_MULTIPLIER;
 		
 			// The index fraction phase-shifts each segment, so with four segments they lag by a
 			// quarter period each.
