@@ -172,9 +172,7 @@ public class BaseBossScript : MonoBehaviour {
 	}
 	public tk2dSpriteAnimator getDeathAnimation()
 	{
-	 tk2dSpriteAnimator 	death = ObjectPool.Spawn(deathAnimation, gameObject.transform.position + blastOffset);//object pool
-		
-		return  death;
+		return ObjectPool.Spawn(deathAnimation, gameObject.transform.position + blastOffset);//object pool
 	}
 	private void HandleAnimationEvent(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int frameNo)
 	{

@@ -249,8 +249,7 @@ public class Boss5PartCollosion : MonoBehaviour {
     public tk2dSpriteAnimator getDeathAnimation() {
 
 
-        tk2dSpriteAnimator mobj = ObjectPool.Spawn(deathAnimation ,this.gameObject.transform.position +blastOffset );
-        return mobj;
+        return ObjectPool.Spawn(deathAnimation ,this.gameObject.transform.position +blastOffset );
 
 
     }

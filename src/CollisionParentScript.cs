@@ -52,8 +52,7 @@ public class CollisionParentScript : MonoBehaviour {
 	}
 
 	public tk2dSpriteAnimator getDeathAnimation() {
-		tk2dSpriteAnimator item = ObjectPool.Spawn<tk2dSpriteAnimator>(this.deathAnimation, gameObject.transform.position + blastOffet);
-		return item;
+		return ObjectPool.Spawn<tk2dSpriteAnimator>(this.deathAnimation, gameObject.transform.position + blastOffet);
 	}
 
 	/// <summary>

@@ -353,8 +353,7 @@ public static class Constant {
 	public static float getAngle(Vector2 destVect , Vector2 startVect) {
 		float r1 = destVect.x - startVect.x;
 		float r2 = destVect.y - startVect.y;
-		float angle = Mathf.Atan2(r2,r1);		
-		return angle;
+		return Mathf.Atan2(r2,r1);
 	}
 	/// <summary>
 	/// Values not listed fall back to 1, the same id as Rocket.

@@ -159,8 +159,7 @@ public class TankPartCollision : MonoBehaviour {
 
     }
     public tk2dSpriteAnimator getDeathAnimation() {
-        var blastAnim = ObjectPool.Spawn<tk2dSpriteAnimator>(deathAnimation, gameObject.transform.position + blastOffset);
-        return blastAnim;
+        return ObjectPool.Spawn<tk2dSpriteAnimator>(deathAnimation, gameObject.transform.position + blastOffset);
     }
 
     /// <summary>
