@@ -179,10 +179,10 @@ public class Boss5Script : BaseBossScript
 
     public void setColliders(Cannon[] mGun)
     {
-        foreach (Cannon iifh in mGun)
+        foreach (Cannon gun in mGun)
         {
-            if (iifh.gameObject.activeSelf)
-                iifh.collider.enabled = true;
+            if (gun.gameObject.activeSelf)
+                gun.collider.enabled = true;
         }
 
     }
@@ -191,11 +191,11 @@ public class Boss5Script : BaseBossScript
     public void setRateOfFires(Cannon[] mGun,float rate)
     {
 
-        foreach (Cannon iifh in mGun)
+        foreach (Cannon gun in mGun)
         {
-            if (iifh.gameObject.activeSelf)
+            if (gun.gameObject.activeSelf)
             {
-                iifh.rateOfFire = rate;
+                gun.rateOfFire = rate;
             }           
         }
     }

@@ -39,20 +39,20 @@ public class BossEnemySpawnerScript : MonoBehaviour
 
     void spawnEnemy()
     {                
-        GameObject temp = ObjectPool.Spawn(airEnemyPrefabs,transform.position).gameObject;
+        GameObject enemy = ObjectPool.Spawn(airEnemyPrefabs,transform.position).gameObject;
         // Each enemy gets its own parent at z -15. When isRight is false, the parent's x and the
         // child's y are both mirrored.
-        GameObject parentTemp = new GameObject();
-        Vector3 parentTempPos = new Vector3(transform.position.x, transform.position.y, -15);
-        temp.transform.parent=parentTemp.transform;
-        parentTemp.transform.position = parentTempPos;        
+        GameObject parentObj = new GameObject();
+        Vector3 parentPos = new Vector3(transform.position.x, transform.position.y, -15);
+        enemy.transform.parent=parentObj.transform;
+        parentObj.transform.position = parentPos;        
         string animationName = "BossEnemySpawnRightAnim";        
-        parentTemp.transform.localScale = new Vector3((isRight==false)?-1:1, 1, 1);
-        temp.transform.localScale=new Vector3(1,(isRight==false)?-1:1,1);
-        temp.animation.Play(animationName);
+        parentObj.transform.localScale = new Vector3((isRight==false)?-1:1, 1, 1);
+        enemy.transform.localScale=new Vector3(1,(isRight==false)?-1:1,1);
+        enemy.animation.Play(animationName);
 
         // The spawn animation plays at three quarters speed.
-        temp.animation[animationName].speed = 0.75f;
+        enemy.animation[animationName].speed = 0.75f;
     }
 
 

@@ -14,7 +14,7 @@ public class BossScript : BaseBossScript
     tk2dSprite ShadowSprite;
     public GameObject Laser;
 
-    int i = 0, jj = 0, fireAllCount = 0;
+    int stepCount = 0, stepsSinceFireAll = 0, fireAllCount = 0;
     bool hasFiredAll = false;
     private int CURRENTFIREALLCOUNT = 7;
     private const int TOTAL_WAYPOINTS = 6, STOP_FIRE_ALL_COUNT = 4;
@@ -120,13 +120,13 @@ public class BossScript : BaseBossScript
     }
 
     /// <summary>
-    /// Each call advances the gun pattern by one step. i cycles through 0–5, and step 5 changes
+    /// Each call advances the gun pattern by one step. The steps cycle through 0–5, and step 5 changes
     /// nothing.
     /// </summary>
     public void OnTriggerBoss()
     {
-        switchStates(i % TOTAL_WAYPOINTS);
-        i++;
+        switchStates(stepCount % TOTAL_WAYPOINTS);
+        stepCount++;
 
         // A burst lasts STOP_FIRE_ALL_COUNT (4) calls; then every gun goes off and the pattern
         // resumes.
@@ -144,17 +144,17 @@ public class BossScript : BaseBossScript
         {
             // Steps before a burst shrink from 7 to 6 to 5. Reaching 4, which is not above
             // STOP_FIRE_ALL_COUNT, resets the count to FIREALLCOUNT_INIT (7).
-            if (jj >= CURRENTFIREALLCOUNT)
+            if (stepsSinceFireAll >= CURRENTFIREALLCOUNT)
             {
 
                 CURRENTFIREALLCOUNT--;
                 CURRENTFIREALLCOUNT = CURRENTFIREALLCOUNT <= STOP_FIRE_ALL_COUNT?FIREALLCOUNT_INIT:CURRENTFIREALLCOUNT;
                 fireAll(true);
-                jj = 0;
+                stepsSinceFireAll = 0;
             }
             else
             {
-                jj++;
+                stepsSinceFireAll++;
             }
         }
 
@@ -197,14 +197,14 @@ public class BossScript : BaseBossScript
     /// <summary>
     /// Does nothing during a burst, so the burst keeps every gun on.
     /// </summary>
-    void switchStates(int i)
+    void switchStates(int step)
     {
         if (hasFiredAll)
         {
             return;
         }
 
-        switch (i)
+        switch (step)
         {
             case 0:
                 Barrel.triggerOff();

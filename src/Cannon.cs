@@ -292,20 +292,20 @@ public class Cannon : MonoBehaviour {
 	}
 
 	private void followFire() {
-		GameObject enemy ;
+		GameObject target ;
 		if (isFiredByPlayer) {
-			// Player shots aim at the first object tagged enemy, then at a BossPart. enemy stays
+			// Player shots aim at the first object tagged enemy, then at a BossPart. target stays
 			// null when neither exists.
-			enemy = GameObject.FindGameObjectWithTag("enemy");
-			if (enemy == null) {
-				enemy = GameObject.FindGameObjectWithTag("BossPart");
+			target = GameObject.FindGameObjectWithTag("enemy");
+			if (target == null) {
+				target = GameObject.FindGameObjectWithTag("BossPart");
 			}
 			
 		} else {
-			enemy = GameObject.FindGameObjectWithTag("Player");
+			target = GameObject.FindGameObjectWithTag("Player");
 		}
 		PlayerBullet item = getBullet (gameObject.transform.position);
-		item.startFollowShot (enemy, bulletSpeed, followShotTolerance);
+		item.startFollowShot (target, bulletSpeed, followShotTolerance);
 	}
 
 	private void straightDoubleFire() {

@@ -71,12 +71,12 @@ public class CannonSecondryEmo : MonoBehaviour {
 	}
 	
 	private void circularFire() {
-		// Despite its name, 20 is the shot count: 20 shots 18° apart, from 0° to 342°.
-		float angle = 20f;
-		float degree = 360f/angle;
-		for(int i=0;i<angle;i++) {
+		// 20 shots 18° apart, from 0° to 342°.
+		float shotCount = 20f;
+		float angleStep = 360f/shotCount;
+		for(int i=0;i<shotCount;i++) {
 			SecondryEmo emoToBeFired = ObjectPool.Spawn(Emo, gameObject.transform.parent.localPosition);
-			emoToBeFired.setAngleAndShoot(20f,i*degree);
+			emoToBeFired.setAngleAndShoot(20f,i*angleStep);
 		}
 	}
 	

@@ -28,10 +28,10 @@ public class CombinerScript : MonoBehaviour {
 			r.loop = true;
 		}
 		
-		StartCoroutine(test());
+		StartCoroutine(combineAfterDelay());
 	}
 	
-	IEnumerator test() {
+	IEnumerator combineAfterDelay() {
 		// Regroups only once, 5 seconds after start.
 		yield return new WaitForSeconds(5.0f);
 		Combine();

@@ -351,9 +351,9 @@ public static class Constant {
 	/// 0.785. Multiply by Mathf.Rad2Deg for degrees.
 	/// </summary>
 	public static float getAngle(Vector2 destVect , Vector2 startVect) {
-		float r1 = destVect.x - startVect.x;
-		float r2 = destVect.y - startVect.y;
-		return Mathf.Atan2(r2,r1);
+		float deltaX = destVect.x - startVect.x;
+		float deltaY = destVect.y - startVect.y;
+		return Mathf.Atan2(deltaY,deltaX);
 	}
 	/// <summary>
 	/// Values not listed fall back to 1, the same id as Rocket.

@@ -5,10 +5,10 @@ public class DeformerScript : MonoBehaviour {
 
     void Start()
     {
-        StartCoroutine (test ());
+        StartCoroutine (deformAfterDelay ());
     }
 
-    IEnumerator test ()
+    IEnumerator deformAfterDelay ()
     {
         // The group holds together for five seconds after Start before breaking apart.
         yield return new WaitForSeconds (5);

@@ -158,10 +158,10 @@ public class EnvironmentItem : Entity {
             return;
             }
             if(Constant.CURRENT_EP == 1 && currentItem == 4){
-                var objT =  GameObject.FindGameObjectWithTag("rail");
+                var rail =  GameObject.FindGameObjectWithTag("rail");
                 // Spawns only while the rail holds no train yet.
-                if(objT != null && objT.transform.childCount == 0)
-                    objT.GetComponent<TrainSpawnerScript>().spawnTrain();
+                if(rail != null && rail.transform.childCount == 0)
+                    rail.GetComponent<TrainSpawnerScript>().spawnTrain();
         }
     }
 }

@@ -164,16 +164,16 @@ public class PlayScreen : MonoBehaviour
 	private void showLevelDetails(int episode){
 		bool firstLock=true;
 		int star;
-		bool tempStatus = PreferenceManager.getEpisodeUnlockedStatus(selectedEpisode);
+		bool isEpisodeUnlocked = PreferenceManager.getEpisodeUnlockedStatus(selectedEpisode);
 		for (int i = 0; i < LevelPanel.transform.GetChildCount(); i++) {		
 			star = getUserStars(i);
-			Transform levelsInEachEpisode = LevelPanel.transform.GetChild(i);
+			Transform levelButton = LevelPanel.transform.GetChild(i);
 			
-			levelsInEachEpisode.gameObject.GetComponent<LevelButtonScript>().setCurr_EpisodeAndLEvel(selectedEpisode,i+1,firstLock);
-			if(firstLock && tempStatus) {
-				levelsInEachEpisode.FindChild("levelLocked").gameObject.SetActive(false);
-				levelsInEachEpisode.FindChild("LvlText").gameObject.SetActive(true);
-				Transform stars = levelsInEachEpisode.FindChild("Stars");
+			levelButton.gameObject.GetComponent<LevelButtonScript>().setCurr_EpisodeAndLEvel(selectedEpisode,i+1,firstLock);
+			if(firstLock && isEpisodeUnlocked) {
+				levelButton.FindChild("levelLocked").gameObject.SetActive(false);
+				levelButton.FindChild("LvlText").gameObject.SetActive(true);
+				Transform stars = levelButton.FindChild("Stars");
 				for (int j = 0; j < 3; j++) {
 					// Shows the first `star` of the three icons; 2 stars lights icons 0 and 1.
 					if (j+1<=star)
@@ -187,10 +187,10 @@ public class PlayScreen : MonoBehaviour
 
 			} else {
 				
-				levelsInEachEpisode.gameObject.GetComponent<LevelButtonScript>().setCurr_EpisodeAndLEvel(selectedEpisode,i+1,false);
-				levelsInEachEpisode.FindChild("levelLocked").gameObject.SetActive(true);
-				levelsInEachEpisode.FindChild("LvlText").gameObject.SetActive(false);
-				Transform stars = levelsInEachEpisode.FindChild("Stars");
+				levelButton.gameObject.GetComponent<LevelButtonScript>().setCurr_EpisodeAndLEvel(selectedEpisode,i+1,false);
+				levelButton.FindChild("levelLocked").gameObject.SetActive(true);
+				levelButton.FindChild("LvlText").gameObject.SetActive(false);
+				Transform stars = levelButton.FindChild("Stars");
 				for (int j = 0; j < stars.childCount; j++) {
 						stars.GetChild(j).gameObject.SetActive(false);
 				}

@@ -267,7 +267,7 @@ public class SecondaryCannon : MonoBehaviour {
     void followFire() {
         //pick a target and head towards it.
         //go towards Player by default
-        GameObject playerObject = null;
+        GameObject target = null;
         if (isFiredByPlayer) {
             //get the the nearest enemy
             GameObject[] mObjectArr = GameObject.FindGameObjectsWithTag("enemy");
@@ -275,15 +275,15 @@ public class SecondaryCannon : MonoBehaviour {
             // replace it only when they are above the shooter and nearer.
             for (var i = 0; i < mObjectArr.Length; i++) {
                 if (mObjectArr[i].transform.position.y < 800f) { //onlytargets on screen
-                    if (playerObject == null) {
-                        playerObject = mObjectArr[i];
+                    if (target == null) {
+                        target = mObjectArr[i];
                     }
                     else {
                         if (mObjectArr[i].transform.position.y > transform.position.y) {
                             //only objects upwards
-                            if (Vector3.Distance(transform.position, playerObject.transform.position) > Vector3.Distance(transform.position, mObjectArr[i].transform.position)) {
+                            if (Vector3.Distance(transform.position, target.transform.position) > Vector3.Distance(transform.position, mObjectArr[i].transform.position)) {
                                 //pick the nearer object
-                                playerObject = mObjectArr[i];
+                                target = mObjectArr[i];
                             }
                         }
                     }
@@ -291,21 +291,21 @@ public class SecondaryCannon : MonoBehaviour {
                 
             }
             //see if there is a boss
-            if (playerObject == null) {
+            if (target == null) {
                 //get the the nearest boss part
                 mObjectArr = GameObject.FindGameObjectsWithTag("BossPart");
                 // Boss parts are searched only when no enemy qualified, and the same rules apply.
                 for (var i = 0; i < mObjectArr.Length; i++) {
                     if (mObjectArr[i].transform.position.y < 800f) { //only targets on screen                     
-                        if (playerObject == null) {
-                            playerObject = mObjectArr[i];
+                        if (target == null) {
+                            target = mObjectArr[i];
                         }
                         else {
                             if (mObjectArr[i].transform.position.y > transform.position.y) {
                                 //only objects upwards                         
-                                if (Vector3.Distance(transform.position, playerObject.transform.position) > Vector3.Distance(transform.position, mObjectArr[i].transform.position)) {
+                                if (Vector3.Distance(transform.position, target.transform.position) > Vector3.Distance(transform.position, mObjectArr[i].transform.position)) {
                                     //pick the nearer object
-                                    playerObject = mObjectArr[i];
+                                    target = mObjectArr[i];
                                 }
                             }
                         }
@@ -314,10 +314,10 @@ public class SecondaryCannon : MonoBehaviour {
             }
         }
         else {
-            playerObject = GameObject.FindGameObjectWithTag("Player");
+            target = GameObject.FindGameObjectWithTag("Player");
         }
         var bullet = getBullet(gameObject.transform.position);
-        bullet.startFollowShot(playerObject, bulletSpeed, followShotTolerance);
+        bullet.startFollowShot(target, bulletSpeed, followShotTolerance);
     }
 
     void straightDoubleFire() {

@@ -12,21 +12,21 @@ public class SourceRandomizer : MonoBehaviour
 	void Start ()
 	{
        sourceContainer = GetComponent<RandomMovement>();
-       Transform spawningMonster = sourceContainer.source.transform;
+       Transform source = sourceContainer.source.transform;
        // save the first child position as our start position
-       Vector3 firstChildPosition = spawningMonster.GetChild(0).position;
+       Vector3 firstChildPosition = source.GetChild(0).position;
        // set the rest of positions to it relatively
-       for(int n = 1; n < spawningMonster.childCount; n++)	{
+       for(int n = 1; n < source.childCount; n++)	{
            // Range(100,200) yields 100 to 199; an even roll flips the sign, so 150 becomes -150
            // while 137 stays +137.
            int randomX = UnityEngine.Random.Range(100,200);
-		   int x = (randomX%2 == 0) ? -1 : 1;
-		   randomX = randomX*x;
+		   int signX = (randomX%2 == 0) ? -1 : 1;
+		   randomX = randomX*signX;
            int randomY = UnityEngine.Random.Range(100,200);
-		   int y = (randomY%2 == 0) ? -1 : 1;
-           randomY = randomY*y;
+		   int signY = (randomY%2 == 0) ? -1 : 1;
+           randomY = randomY*signY;
            // Z is kept, so only the 2D layout changes.
-           spawningMonster.GetChild(n).position = new Vector3(firstChildPosition.x + randomX , firstChildPosition.y + randomY , spawningMonster.GetChild(n).position.z);
+           source.GetChild(n).position = new Vector3(firstChildPosition.x + randomX , firstChildPosition.y + randomY , source.GetChild(n).position.z);
        }
 	}
 	
