@@ -16,7 +16,7 @@ public class BossScript : BaseBossScript
 
     int stepCount = 0, stepsSinceFireAll = 0, fireAllCount = 0;
     bool hasFiredAll = false;
-    private int CURRENTFIREALLCOUNT = 7;
+    private int CURRENTFIREALLCOUNT = FIREALLCOUNT_INIT;
     private const int TOTAL_WAYPOINTS = 6, STOP_FIRE_ALL_COUNT = 4;
     private const int FIREALLCOUNT_INIT = 7, FIREALLCOUNT_RESET = 4;
     public bool isBoss;

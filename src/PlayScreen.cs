@@ -229,7 +229,7 @@ public class PlayScreen : MonoBehaviour
 	}
 	
 	public void LoadLevel(int Curr_Episode, int Level) {
-		if (selectedEpisode<=5) {
+		if (selectedEpisode<=TotalEpisodesInGame) {
 			ShowLevelBtn.transform.localPosition = new Vector3(ShowLevelBtn.transform.localPosition.x, -68, ShowLevelBtn.transform.localPosition.z );
 			ShowLevelBtn.transform.localScale = new Vector3(1,1,1);
 			TakeOff.Play();

@@ -274,7 +274,7 @@ public class SecondaryCannon : MonoBehaviour {
             // The first on-screen enemy is taken even if it is below the shooter. Later ones
             // replace it only when they are above the shooter and nearer.
             for (var i = 0; i < mObjectArr.Length; i++) {
-                if (mObjectArr[i].transform.position.y < 800f) { //onlytargets on screen
+                if (mObjectArr[i].transform.position.y < Constant.SCREEN_HEIGHT) { //onlytargets on screen
                     if (target == null) {
                         target = mObjectArr[i];
                     }
@@ -296,7 +296,7 @@ public class SecondaryCannon : MonoBehaviour {
                 mObjectArr = GameObject.FindGameObjectsWithTag("BossPart");
                 // Boss parts are searched only when no enemy qualified, and the same rules apply.
                 for (var i = 0; i < mObjectArr.Length; i++) {
-                    if (mObjectArr[i].transform.position.y < 800f) { //only targets on screen                     
+                    if (mObjectArr[i].transform.position.y < Constant.SCREEN_HEIGHT) { //only targets on screen                     
                         if (target == null) {
                             target = mObjectArr[i];
                         }
@@ -353,7 +353,7 @@ public class SecondaryCannon : MonoBehaviour {
                 mBullet.Recycle();
                 mBullet = ObjectPool.Spawn(Rocket1Prefab, posVect);
                 mBullet.isRocket = true;
-                mBullet.DAMAGE = 25;
+                mBullet.DAMAGE = Constant.Rocket1_Damage;
                 break;
 
             }
@@ -361,7 +361,7 @@ public class SecondaryCannon : MonoBehaviour {
                 mBullet.Recycle();
                 mBullet = ObjectPool.Spawn(Rocket2Prefab, posVect);
                 mBullet.isRocket = true;
-                mBullet.DAMAGE = 35;
+                mBullet.DAMAGE = Constant.Rocket2_Damage;
                 break;
             }
             case Constant.Player_Secondary_Weapon_Type.TrackerGun: {
@@ -372,7 +372,7 @@ public class SecondaryCannon : MonoBehaviour {
                 }
                 anim.Library = animLibrary;
                 anim.Play("TrackerFire");
-                mBullet.DAMAGE = 45;
+                mBullet.DAMAGE = Constant.TrackerGun_Damage;
                 break;
             }
 		
@@ -381,13 +381,13 @@ public class SecondaryCannon : MonoBehaviour {
                 // LazerTracker breaks the sprite lookup.
                 mBullet.SpriteName = mWeaponType.ToString();//the enum is same as the name
                 mBullet.isSecondaryLazer = true;
-                mBullet.DAMAGE = 65;
+                mBullet.DAMAGE = Constant.Lazer_Damage;
                 break;
             }
             case Constant.Player_Secondary_Weapon_Type.LazerTracker: {
                 mBullet.SpriteName = mWeaponType.ToString();//the enum is same as the name
                 mBullet.isSecondaryLazer = true;
-                mBullet.DAMAGE = 55;
+                mBullet.DAMAGE = Constant.LazerTracker_Damage;
                 break;
             }
             default: break;
