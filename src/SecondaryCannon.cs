@@ -169,7 +169,7 @@ public class SecondaryCannon : MonoBehaviour {
             isFiringLaser = true;
         }
         else {
-            Vector3 posVect = new Vector3(gameObject.transform.position.x - 5 + PositionOffSet.x, gameObject.transform.position.y + PositionOffSet.y, gameObject.transform.parent.localPosition.z); ;
+            Vector3 posVect = new Vector3(gameObject.transform.position.x - 5 + PositionOffSet.x, gameObject.transform.position.y + PositionOffSet.y, gameObject.transform.parent.localPosition.z);
             // Lasers not fired by the player are flipped on y.
             laserInstace.transform.localScale = new Vector3(1, isPlayerBullet ? 1 : -1, 1);
             laserInstace.transform.localPosition = posVect;
