@@ -290,15 +290,15 @@ public static class Constant {
 	/// playback position, so Play resumes from it.
 	/// </summary>
 	public static void handleSound() {
-		GameObject tempMusicObject = GameObject.FindGameObjectWithTag(TAG_BGMUSIC); 
+		GameObject musicObject = GameObject.FindGameObjectWithTag(TAG_BGMUSIC); 
 		if(isMusicEnabled) {
 			isMusicEnabled = false;
-			if(null != tempMusicObject)
-				tempMusicObject.audio.Pause();
+			if(null != musicObject)
+				musicObject.audio.Pause();
 		}else {
 			isMusicEnabled = true;
-			if(null != tempMusicObject)
-				tempMusicObject.audio.Play();
+			if(null != musicObject)
+				musicObject.audio.Play();
 		}
 	}
 	/// <summary>
@@ -306,14 +306,14 @@ public static class Constant {
 	/// untouched and does nothing when no music object exists.
 	/// </summary>
 	public static void pauseMenuMusic(bool flag) {
-		GameObject tempMusicObject = GameObject.FindGameObjectWithTag(TAG_BGMUSIC);
-		if(null == tempMusicObject)
+		GameObject musicObject = GameObject.FindGameObjectWithTag(TAG_BGMUSIC);
+		if(null == musicObject)
 			return;
 		if(flag) {
-			if(tempMusicObject.audio.isPlaying)
-				tempMusicObject.audio.Pause();
-		}else if(!tempMusicObject.audio.isPlaying) {
-			tempMusicObject.audio.Play();
+			if(musicObject.audio.isPlaying)
+				musicObject.audio.Pause();
+		}else if(!musicObject.audio.isPlaying) {
+			musicObject.audio.Play();
 		}
 	}
 	#endregion		
